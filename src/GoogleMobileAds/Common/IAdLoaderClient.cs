@@ -1,0 +1,18 @@
+using System;
+
+namespace GoogleMobileAds.Common
+{
+    using GoogleMobileAds.Api;
+
+    /// <summary>
+    /// LoadAd returns nothing; results arrive only through these two events.
+    /// </summary>
+    public interface IAdLoaderClient
+    {
+        event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+
+        event EventHandler<CustomNativeEventArgs> OnCustomNativeTemplateAdLoaded;
+
+        void LoadAd(AdRequest request);
+    }
+}
