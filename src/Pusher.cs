@@ -1,15 +1,5 @@
 using UnityEngine;
 
-public enum PusherMode
-{
-    Push, Retract
-}
-
-public enum PusherPushDirection
-{
-    Left, Right
-}
-
 /// <summary>
 /// Moves vertically riding on the Rod and tilts about Z between +90 and -90 degrees; both motions
 /// ease through SmoothStep so direction changes start and stop gently.

@@ -1,10 +1,5 @@
 using UnityEngine;
 
-public enum RackDoorMode
-{
-    Open, Close
-}
-
 /// <summary>
 /// The door slides from 0 down to -0.08 in local Y; at Speed 3.5 a full open or close takes about
 /// 0.29 seconds.

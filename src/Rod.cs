@@ -1,10 +1,5 @@
 using UnityEngine;
 
-public enum RodMode
-{
-    Extend, Retract
-}
-
 /// <summary>
 /// Extends slowly (2 seconds to full 0.475 height) and retracts faster (about 0.83 seconds); the
 /// Pusher reads this rod's Y each tick.

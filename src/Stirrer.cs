@@ -1,11 +1,5 @@
 using UnityEngine;
 
-public enum StirrerMode
-{
-    Stop,
-    LowSpeed, HighSpeed
-}
-
 /// <summary>
 /// Spins about Z in degrees per second, easing from the speed at the last mode change to the target
 /// over one second.
