@@ -1,7 +1,7 @@
 // Stands in for the Unity scene files and the editor's wiring: builds the splash and main scenes in
 // code from the real scripts, with every field that the scripts read set as the code expects.
 using System;
-using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -84,10 +84,10 @@ public static class Scenes
         balls.DailyRewardBallsGameObject = NewObject("DailyRewardBalls", scene);
         var mainDailyRewardBalls = BuildRack(balls.DailyRewardBallsGameObject.transform, "DailyRewardBall", DailyRewardBallCount, mainMachine, balls.MainBallMaterials);
         var powerDailyRewardBalls = BuildRack(balls.DailyRewardBallsGameObject.transform, "DailyRewardBall", DailyRewardBallCount, powerballMachine, balls.PowerballMaterials);
-        balls.DailyRewardBalls = Concat(mainDailyRewardBalls, powerDailyRewardBalls);
+        balls.DailyRewardBalls = mainDailyRewardBalls.Concat(powerDailyRewardBalls).ToArray();
         balls.DailyRewardBallsGameObject.SetActive(false);
-        mainMachine.GetComponent<Drum>().Balls = Concat(balls.MainBalls, mainDailyRewardBalls);
-        powerballMachine.GetComponent<Drum>().Balls = Concat(balls.Powerballs, powerDailyRewardBalls);
+        mainMachine.GetComponent<Drum>().Balls = balls.MainBalls.Concat(mainDailyRewardBalls).ToArray();
+        powerballMachine.GetComponent<Drum>().Balls = balls.Powerballs.Concat(powerDailyRewardBalls).ToArray();
 
         // HUD and menus
         var canvas = NewObject("Canvas", scene, true);
@@ -278,13 +278,6 @@ public static class Scenes
             placeholders[i] = create(name + (i + 1));
         }
         return placeholders;
-    }
-
-    private static Ball[] Concat(Ball[] first, Ball[] second)
-    {
-        var all = new List<Ball>(first);
-        all.AddRange(second);
-        return all.ToArray();
     }
 
     private static Text AddText(Transform parent, string name, bool isAnimated = true)
