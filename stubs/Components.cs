@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (not Unity's code): physics bodies without a simulation, cameras,
-// sound sources that keep their state, animators that keep their last trigger, and blank named
-// placeholders for materials and sprites.
+// sound sources that keep their state, animators that keep their last trigger while shown, and
+// blank named placeholders for materials and sprites.
 namespace UnityEngine
 {
     /// <summary>
@@ -98,11 +98,11 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Plays nothing: the last trigger is kept, for the screen print.
+    /// Plays nothing: the last trigger is kept, for the screen print, until the object is hidden.
     /// </summary>
     public class Animator : Behaviour
     {
-        public string LastTrigger { get; private set; }
+        public string LastTrigger { get; internal set; }
 
         public void SetTrigger(string name)
         {
