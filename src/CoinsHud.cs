@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Globalization;
 using System.Xml.Serialization;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -47,9 +48,9 @@ public class CoinsHud : MonoBehaviour
     /// </summary>
     private IEnumerator UpdateCoinsTextSequence()
     {
-        // The start value is parsed back from the shown text by removing the thousands commas, so
-        // the text must always hold a number in the {0:#,0} format.
-        long startCoins = long.Parse(CoinsText.text.Replace(",", string.Empty));
+        // The start value is parsed back from the shown text with the culture's thousands separator,
+        // so the text must always hold a number in the {0:#,0} format.
+        long startCoins = long.Parse(CoinsText.text, NumberStyles.AllowThousands);
         long coins = CoinsManager.Coins;
 
         float elapsedDuration = 0.0f;

@@ -32,10 +32,10 @@ public class FadableAudioSource : MonoBehaviour
 			var volumeDiff = audioSourceTargetVolume - audioSource.volume;
 			if (Mathf.Abs(volumeDiff) > 0)
 			{
-				// Moves 1/fadeDuration of full volume per second toward the target; with
-				// fadeDuration 2, silence to full takes 2 seconds.
-				var nextVolume = Mathf.Clamp01(audioSource.volume + (volumeDiff / Mathf.Abs(volumeDiff)) /
-					fadeDuration * Time.deltaTime);
+				// Moves 1/fadeDuration of full volume per second toward the target, stopping at it;
+				// with fadeDuration 2, silence to full takes 2 seconds.
+				var nextVolume = Mathf.Clamp01(audioSource.volume + Mathf.Clamp((volumeDiff / Mathf.Abs(volumeDiff)) /
+					fadeDuration * Time.deltaTime, -Mathf.Abs(volumeDiff), Mathf.Abs(volumeDiff)));
 				audioSource.volume = nextVolume;
 
 				// Reaching silence stops playback; it restarts only after a target above zero is

@@ -19,10 +19,10 @@ public class FramesPerSecondManager : MonoBehaviour {
 
     void Update () {
         if (IsShowFPS) {
-            timeleft -= Time.deltaTime;
+            timeleft -= Time.unscaledDeltaTime;
             // Scaling by timeScale makes a paused game (timeScale 0) show 0 instead of the real
             // frame rate.
-            accum += Time.timeScale / Time.deltaTime;
+            accum += Time.timeScale / Time.unscaledDeltaTime;
             ++frames;
             if (timeleft <= 0.0) {
                 float fps = accum / frames;

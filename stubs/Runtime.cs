@@ -21,6 +21,14 @@ namespace UnityEngine
             get { return Engine.isInFixedStep ? fixedDeltaTime : 1f / Engine.FramesPerSecond; }
         }
 
+        /// <summary>
+        /// The frame's real length, which timeScale does not touch.
+        /// </summary>
+        public static float unscaledDeltaTime
+        {
+            get { return 1f / Engine.FramesPerSecond; }
+        }
+
         public static float fixedDeltaTime
         {
             get { return 0.02f; }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -61,21 +62,35 @@ public class JobTests
         Assert.False(toggles[6].isOn);
     }
 
-    [Fact]
-    public void GoldenDrawStartPaysTheCostAndCountsTheCoinsDown()
+    /// <summary>
+    /// The count starts from the shown text, whose thousands separator is the device culture's.
+    /// </summary>
+    [Theory]
+    [InlineData("en-US", "9,988")]
+    [InlineData("de-DE", "9.988")]
+    public void GoldenDrawStartPaysTheCostAndCountsTheCoinsDown(string culture, string shownCoins)
     {
-        var save = Game.Start();
-        Game.PickGolden(6, 1);
+        var deviceCulture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo(culture);
+        try
+        {
+            var save = Game.Start();
+            Game.PickGolden(6, 1);
 
-        Game.Click("StartDrawButton");
+            Game.Click("StartDrawButton");
 
-        Assert.Equal(GameState.Draw, Game.State);
-        Assert.Equal(10000 - 12, Game.Main.CoinsManager.Coins);
-        Assert.Equal(10000 - 12, Game.SavedCoins(save));
-        Assert.True(Game.Main.ButtonConfirmAudioSource.isPlaying);
-        Assert.InRange(long.Parse(Game.Text("CoinsText").Replace(",", string.Empty)), 9988, 9999);
-        Engine.RunFor(0.6f);
-        Assert.Equal("9,988", Game.Text("CoinsText"));
+            Assert.Equal(GameState.Draw, Game.State);
+            Assert.Equal(10000 - 12, Game.Main.CoinsManager.Coins);
+            Assert.Equal(10000 - 12, Game.SavedCoins(save));
+            Assert.True(Game.Main.ButtonConfirmAudioSource.isPlaying);
+            Assert.InRange(long.Parse(Game.Text("CoinsText"), NumberStyles.AllowThousands), 9988, 9999);
+            Engine.RunFor(0.6f);
+            Assert.Equal(shownCoins, Game.Text("CoinsText"));
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = deviceCulture;
+        }
     }
 
     [Fact]
