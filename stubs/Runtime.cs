@@ -18,7 +18,7 @@ namespace UnityEngine
         /// </summary>
         public static float deltaTime
         {
-            get { return Engine.isInFixedStep ? fixedDeltaTime : 1f / Engine.FramesPerSecond; }
+            get { return Engine.isInFixedStep ? fixedDeltaTime : unscaledDeltaTime; }
         }
 
         /// <summary>
