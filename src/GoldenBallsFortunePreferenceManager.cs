@@ -24,7 +24,7 @@ public class GoldenBallsFortunePreferenceManager : MonoBehaviour
     /// A golden draw needs at least 5 golden main balls and 1 golden power ball, the same counts
     /// used as r in the cost's nCr.
     /// </summary>
-    private const int MinGlodenMainBallCount = 5;
+    private const int MinGoldenMainBallCount = 5;
     private const int MinGoldenPowerballCount = 1;
 
     /// <summary>
@@ -189,7 +189,7 @@ public class GoldenBallsFortunePreferenceManager : MonoBehaviour
     {
         // Cost is 2 coins for each combination of 5 golden main balls times 1 golden power ball;
         // for example, 7 main and 3 power give C(7,5)=21 times 3 times 2 = 126 coins.
-        return MathHelper.nCr(GetGoldenMainBallCount(), MinGlodenMainBallCount) * MathHelper.nCr(GetGoldenPowerballCount(), MinGoldenPowerballCount) * 2L;
+        return MathHelper.nCr(GetGoldenMainBallCount(), MinGoldenMainBallCount) * MathHelper.nCr(GetGoldenPowerballCount(), MinGoldenPowerballCount) * 2L;
     }
 
     /// <summary>
@@ -199,6 +199,6 @@ public class GoldenBallsFortunePreferenceManager : MonoBehaviour
     public bool IsEnoughGoldenBalls()
     {
         // The same minimums make GetCost non-zero, so a draw is never accepted at zero cost.
-        return GetGoldenMainBallCount() >= MinGlodenMainBallCount && GetGoldenPowerballCount() >= MinGoldenPowerballCount;
+        return GetGoldenMainBallCount() >= MinGoldenMainBallCount && GetGoldenPowerballCount() >= MinGoldenPowerballCount;
     }
 }

@@ -17,10 +17,10 @@ public class SplashScreenSceneManager : MonoBehaviour
 
     private void Start()
     {
-        StartCoroutine(SquenceCoroutine());
+        StartCoroutine(SequenceCoroutine());
     }
 
-    private IEnumerator SquenceCoroutine()
+    private IEnumerator SequenceCoroutine()
     {
         // The splash screen stays for one second before the main scene loads.
         yield return new WaitForSeconds(1.0f);
