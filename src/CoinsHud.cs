@@ -60,9 +60,9 @@ public class CoinsHud : MonoBehaviour
         {
             // A linear step from start to target; for example, 1,000 to 2,000 at 0.25s of 0.5s
             // shows 1,500.
-            long currentCost = (long)(startCoins + ((coins - startCoins) * (elapsedDuration / animationDuration)));
+            long currentCoins = (long)(startCoins + ((coins - startCoins) * (elapsedDuration / animationDuration)));
 
-            CoinsText.text = string.Format("{0:#,0}", currentCost);
+            CoinsText.text = string.Format("{0:#,0}", currentCoins);
 
             yield return new WaitForEndOfFrame();
 

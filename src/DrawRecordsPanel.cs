@@ -83,13 +83,13 @@ public class DrawRecordsPanel : MonoBehaviour
         var viewPortEntryCount = viewPortRectTransform.rect.height / drawRecordEntryPrefabRectTransform.rect.height; // Can be a decimal e.g. 5.675.
         // The normalized scroll per row, over the rows that can scroll out of view: 40 records
         // with 5.675 visible gives 1/34.325 ≈ 0.0291.
-        var eps = 1.0f / (DrawRecordsManager.DrawRecords.Count - viewPortEntryCount);
+        var normalizedPositionPerEntry = 1.0f / (DrawRecordsManager.DrawRecords.Count - viewPortEntryCount);
 
-        // The number of rows scrolled past the top: a position of 0.5 with the eps above gives
+        // The number of rows scrolled past the top: a position of 0.5 with the step above gives
         // floor(0.5/0.0291) = 17.
-        var topMostEntryIndex = Mathf.Max(Mathf.FloorToInt((1.0f - ScrollRect.verticalNormalizedPosition) / eps), 0);
+        var topMostEntryIndex = Mathf.Max(Mathf.FloorToInt((1.0f - ScrollRect.verticalNormalizedPosition) / normalizedPositionPerEntry), 0);
         // Adds the visible row count to the top index, clamped to the last record.
-        var bottomMostEntryIndex = Mathf.Min(Mathf.FloorToInt((1.0f - ScrollRect.verticalNormalizedPosition + eps * viewPortEntryCount) / eps), DrawRecordsManager.DrawRecords.Count - 1);
+        var bottomMostEntryIndex = Mathf.Min(Mathf.FloorToInt((1.0f - ScrollRect.verticalNormalizedPosition + normalizedPositionPerEntry * viewPortEntryCount) / normalizedPositionPerEntry), DrawRecordsManager.DrawRecords.Count - 1);
 
         // ToList copies the keys so that Remove inside the loop does not break the enumeration.
         foreach (var drawRecordEntryIndex in drawRecordEntries.Keys.ToList())
