@@ -98,7 +98,7 @@ public class GoldenBallsFortunePreferenceManager : MonoBehaviour
                 writer.Write(goldenMainBallNumbers.Count());
                 foreach (var goldenMainBallNumber in goldenMainBallNumbers)
                 {
-                    writer.Write(goldenMainBallNumber); ;
+                    writer.Write(goldenMainBallNumber);
                 }
 
                 //保存PowerballIsGoldenBallTable信息
@@ -106,7 +106,7 @@ public class GoldenBallsFortunePreferenceManager : MonoBehaviour
                 writer.Write(goldenPowerballNumbers.Count());
                 foreach (var goldenPowerballNumber in goldenPowerballNumbers)
                 {
-                    writer.Write(goldenPowerballNumber); ;
+                    writer.Write(goldenPowerballNumber);
                 }
             }
             catch (System.Exception e)

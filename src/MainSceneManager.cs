@@ -332,7 +332,7 @@ public class MainSceneManager : MonoBehaviour
                     #region Ads
 
                     //抽奖开始加載廣告 確保顯示得出來
-                    string adUnitId = "YOUR_AD_UNIT_ID"; ;
+                    string adUnitId = "YOUR_AD_UNIT_ID";
 
                     //消毀舊的Ad
                     if (interstitial != null)
