@@ -48,7 +48,7 @@ public class ManualCamera : MonoBehaviour
 	float verticalAngle = DefaultVerticalAngle;
 
 	float targetHeight = DefaultHeight;
-	float height = 0;
+	float height = DefaultHeight;
 
 	// Start is called before the first frame update
 	void Start()
@@ -74,7 +74,7 @@ public class ManualCamera : MonoBehaviour
 		switch (target)
 		{
 			case ManualCameraTarget.Center:
-				targetCenter = new Vector3(0, 0, 0);
+				targetCenter = DefaultCenter;
 				targetFov = DefaultFov;
 				break;
 			case ManualCameraTarget.MainBallsMachine:
@@ -238,7 +238,7 @@ public class ManualCamera : MonoBehaviour
 	public void Reset()
 	{
 		center = DefaultCenter;
-		target = ManualCameraTarget.Center;
+		target = DefaultTarget;
 		var cam = GetComponent<Camera>();
 		cam.fieldOfView = DefaultFov;
 		targetDistance = DefaultDistance;
